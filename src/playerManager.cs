@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Purchasing;
+
+/// <summary>
+/// Has no behaviour; both Unity callbacks are empty.
+/// </summary>
+public class playerManager : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+
+    private void Update()
+    {
+      
+    }
+   
+}
