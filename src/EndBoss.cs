@@ -98,7 +98,7 @@ public class EndBoss : MonoBehaviour {
         float test2 = (3000 - UDAR) / 3000;
         Hpbar.GetComponent<Image>().fillAmount = test2;
 
-        tipa.transform.LookAt(player.GetComponent<Transform>());
+        tipa.transform.LookAt(player.GetComponent<UnityEngine.Transform>());
 
         // isHit is raised elsewhere; it is cleared at the end of this block so each hit plays its
         // sound and explosion once.

@@ -190,7 +190,7 @@ public class blocks : MonoBehaviour {
             {
 
                 // The helper aims at this block's most recent bullet.
-                supEnemy.transform.LookAt(bullet.GetComponent<Transform>());
+                supEnemy.transform.LookAt(bullet.GetComponent<UnityEngine.Transform>());
                 Invoke("Shoot2",0.1f);
                testVist = true;
                
@@ -318,7 +318,7 @@ public class blocks : MonoBehaviour {
         }
         if (onRange)
         {
-            enemy.transform.LookAt(player.GetComponent<Transform>());
+            enemy.transform.LookAt(player.GetComponent<UnityEngine.Transform>());
         }
 
     }
