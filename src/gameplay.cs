@@ -44,7 +44,7 @@ public class gameplay : MonoBehaviour
         PlayerPrefs.SetInt("score", 0);
         Invoke("time2", 1.3f);
         Invoke("createBlock1", 1.3f);
-        if (PlayerPrefs.GetInt("sound") == 1)
+        if (PlayerPrefs.GetInt("sound") == 1 && blocks.swipe)
         {
             blocks.swipe.mute = true;
         }

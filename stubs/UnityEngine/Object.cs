@@ -126,6 +126,7 @@ namespace UnityEngine
         public void SetActive(bool value) => activeSelf = value;
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
