@@ -18,7 +18,6 @@ public class SvinBoss : MonoBehaviour {
     private GameObject player;
     private GameObject tipa;
     private Rigidbody2D projectile;
-    private Rigidbody2D bullet;
     private float UDAR;
 
     public GameObject Hpbar;
@@ -42,7 +41,7 @@ public class SvinBoss : MonoBehaviour {
 
     void Shoot()
     {
-        bullet = Instantiate(projectile, tipa.transform.position + tipa.transform.forward, Quaternion.Euler(tipa.transform.rotation.x, tipa.transform.rotation.y, Random.Range(0f, 360f)));
+        Rigidbody2D bullet = Instantiate(projectile, tipa.transform.position + tipa.transform.forward, Quaternion.Euler(tipa.transform.rotation.x, tipa.transform.rotation.y, Random.Range(0f, 360f)));
         bullet.AddForce(tipa.transform.forward * bulletImpulse, ForceMode2D.Impulse);
         Destroy(bullet.gameObject, 2);
     }
