@@ -203,7 +203,10 @@ public static class Scenes
         {
             if (field.FieldType == typeof(GameObject) && field.GetValue(script) == null) field.SetValue(script, Scene(field.Name));
             if (field.FieldType == typeof(AudioSource) && field.GetValue(script) == null)
-                field.SetValue(script, Scene(field.Name).GetComponent<AudioSource>() ?? Scene(field.Name).AddComponent<AudioSource>());
+            {
+                GameObject source = Scene(field.Name);
+                field.SetValue(script, source.GetComponent<AudioSource>() ?? source.AddComponent<AudioSource>());
+            }
             if (field.GetValue(script) is GameObject[] array)
                 for (int i = 0; i < array.Length; i++) array[i] ??= Scene(field.Name + i);
         }

@@ -48,16 +48,16 @@ namespace UnityEngine
         {
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (var s in scripts().Where(s => !started.Contains(s)).ToList())
+            foreach (var s in scripts().Where(s => !started.Contains(s)))
             {
                 started.Add(s);
                 send(s, "Start");
             }
             for (fixedTime += Time.deltaTime; fixedTime >= 0.02f; fixedTime -= 0.02f)
-                foreach (var s in scripts().Where(started.Contains).ToList()) send(s, "FixedUpdate");
-            foreach (var s in scripts().Where(started.Contains).ToList()) send(s, "Update");
+                foreach (var s in scripts().Where(started.Contains)) send(s, "FixedUpdate");
+            foreach (var s in scripts().Where(started.Contains)) send(s, "Update");
             runInvokes();
-            foreach (var s in scripts().Where(started.Contains).ToList()) send(s, "LateUpdate");
+            foreach (var s in scripts().Where(started.Contains)) send(s, "LateUpdate");
             foreach (var d in destroys.Where(d => d.due <= Time.time).ToList())
             {
                 destroys.Remove(d);
