@@ -340,8 +340,8 @@ public class blocks : MonoBehaviour {
                 swipe.Play();
                 onRange = false;
                 // With skills.one active, a swipe adds one here and one more below, so count 0
-                // becomes 2.
-                if (count <= 12)
+                // becomes 2; the extra one only below 4, so the fifth hit is never stepped over.
+                if (count < 4)
                 {
                     count++;
                 }

@@ -141,6 +141,7 @@ public class gameplay : MonoBehaviour
         // timeScale must be 1 again before loading, or the new scene starts frozen because the
         // value carries over.
         Time.timeScale = 1;
+        resetStatics();
         SceneManager.LoadScene(0);
     }
     public void btn_notpause()
@@ -156,9 +157,14 @@ public class gameplay : MonoBehaviour
         pauseImage.SetActive(false);
         preload.SetActive(true);
         Time.timeScale = 1;
-		
+        resetStatics();
+        SceneManager.LoadScene(0);
+        SceneManager.LoadScene(1);
+    }
+    void resetStatics()
+    {
 		// Static fields outlive a scene reload, so every one is reset here by hand before the
-		// level is reloaded.
+		// level is reloaded or left.
 		playerAll.hp = 3;
 		skills.one = false;
         skills.two = false;
@@ -171,8 +177,6 @@ public class gameplay : MonoBehaviour
 		repeat = 0;
         blocks.isCamera = false;
         blocksStand.cold = 1;
-        SceneManager.LoadScene(0);
-        SceneManager.LoadScene(1);
     }
 
     void Update()

@@ -203,7 +203,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Skill_five_keeps_the_life_and_skill_one_counts_a_swipe_double()
+    public void Skill_five_keeps_the_life_and_skill_one_counts_a_swipe_double_up_to_the_fifth_hit()
     {
         var play = new Play().Game();
         Set("skill0", 1);
@@ -212,6 +212,9 @@ public class GameTests
         Assert.Equal(3, playerAll.hp);
         play.Do("tap btn_skill 0", "swipe target");
         Assert.Equal("3", Get<TextMesh>("text").text);
+        Rigidbody2D body = Get<Rigidbody2D>("falling");
+        play.Do("swipe target 3");
+        Assert.Equal((10, RigidbodyType2D.Dynamic), (Pref("money"), body.bodyType));
     }
 
     [Fact]
@@ -322,7 +325,12 @@ public class GameTests
         Assert.Equal((3, false, 0, 1, false), (playerAll.hp, skills.one, gameplay.countBlocks, blocksStand.cold, blocks.isCamera));
         Assert.NotSame(before, Get("gameplay"));
         Assert.Equal(0, Pref("score"));
-        play.Do("tap btn_exit", "wait 0.1");
+        Set("skill4", 1);
+        play.Do("touch " + play.Shot() + " Player", "tap btn_skill 4", "tap btn_pause", "tap btn_exit", "wait 0.1");
         Assert.True(Active("mainMenu") && !Active("gameplay"));
+        play.Do("tap startGame", "wait 2");
+        Assert.Equal((3, false), (playerAll.hp, skills.five));
+        play.Do("touch " + play.Shot() + " Player");
+        Assert.Equal((2, "1hp"), (playerAll.hp, played("hp")));
     }
 }
