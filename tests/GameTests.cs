@@ -213,8 +213,10 @@ public class GameTests
         play.Do("tap btn_skill 0", "swipe target");
         Assert.Equal("3", Get<TextMesh>("text").text);
         Rigidbody2D body = Get<Rigidbody2D>("falling");
-        play.Do("swipe target 3");
+        play.Do("swipe target 2");
         Assert.Equal((10, RigidbodyType2D.Dynamic), (Pref("money"), body.bodyType));
+        play.Do("swipe target");
+        Assert.Equal(10, Pref("money"));
     }
 
     [Fact]
