@@ -224,7 +224,7 @@ public class EndBoss : MonoBehaviour {
                 Hpbar.GetComponent<Image>().fillAmount = 1;
                 Hpbarbg.SetActive(false);
                 
-                // Invoke needs the object active, so finish may not run after this deactivation.
+                // The boss object is deactivated, but the Invoke still runs finish after 1 s.
                 gameObject.SetActive(false);
 
                 Invoke("finish", 1f);
@@ -233,7 +233,7 @@ public class EndBoss : MonoBehaviour {
             testUdar += 1;
             // Without skills.one every third swipe shows one of three random effects;
             // Random.Range(1, 4) gives 1 to 3.
-            if (testUdar == 3 && skills.one == false)
+            if (testUdar >= 3 && skills.one == false)
             {
                 testUdar = 0;
                 udarR = Random.Range(1, 4);

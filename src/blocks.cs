@@ -145,6 +145,7 @@ public class blocks : MonoBehaviour {
     {
         b08.SetActive(true);
         b08.GetComponent<Animator>().Play("supHeal");
+        playerHP = player.transform.GetChild(5).gameObject.GetComponent<UnityArmatureComponent>();
         // Heals one point from 2 or 1, capping hp at 3, based on hp when the call runs rather than
         // when it was scheduled.
         if (playerAll.hp == 2)
@@ -202,10 +203,11 @@ public class blocks : MonoBehaviour {
         {
             onRange = false;
         }
-        // Whichever block runs Update first consumes the shared flag and clears it.
+        // Whichever block runs Update first consumes the shared flag and clears it, and acts on
+        // shootObj.cloneSn, the projectile that was hit, whichever block fired it.
         if (isHit)
         {
-            bullet.gameObject.SetActive(false);
+            shootObj.cloneSn.SetActive(false);
             // Destroy takes effect only at the end of the frame, so cloneSn's transform can still
             // be read below.
             Destroy(shootObj.cloneSn);
@@ -234,7 +236,7 @@ public class blocks : MonoBehaviour {
         if (isHitPlayer)
         {
             
-            Destroy(bullet.gameObject);
+            shootObj.cloneSn.SetActive(false);
             
             Destroy(shootObj.cloneSn);
             // Unity appends "(Clone)" to instantiated names, so these checks match clones of the
@@ -359,7 +361,7 @@ public class blocks : MonoBehaviour {
 
             testUdar ++;
             // Without skills.one, every fifth swipe adds one of three bonus effects.
-            if (testUdar == 5&&!skills.one)
+            if (testUdar >= 5&&!skills.one)
             {
                
                 testUdar = 0;

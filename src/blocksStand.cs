@@ -104,10 +104,9 @@ public class blocksStand : MonoBehaviour
 
 		void timerLast ()
 		{
-				player.transform.rotation = new Quaternion (
-						player.transform.rotation.x, player.transform.rotation.y, 
-						gameObject.transform.rotation.z,
-						player.transform.rotation.w);				
+				player.transform.rotation = Quaternion.Euler (
+						player.transform.rotation.eulerAngles.x, player.transform.rotation.eulerAngles.y, 
+						gameObject.transform.rotation.eulerAngles.z);				
 				FixedJoint2D plFixedJoint2D = player.GetComponent<FixedJoint2D> ();
 				plFixedJoint2D.connectedBody = null;
 				plFixedJoint2D.connectedBody = gameObject.GetComponent<Rigidbody2D> ();

@@ -146,6 +146,8 @@ public class gameplay : MonoBehaviour
     }
     public void btn_notpause()
     {
+        // A resume within 0.5 s of the pause drops the pending stop of time.
+        CancelInvoke("time");
         Time.timeScale = 1;
         pauseBtn.GetComponent<Animator>().Play("gamePause1");
         pauseOkno.GetComponent<Animator>().Play("gamePauseO2");

@@ -312,7 +312,7 @@ public class mainMenu : MonoBehaviour
 
         // Rebuilds the costume page only when it is not already open and the skills page is not
         // covering it; otherwise it just returns to the page behind.
-        if (!isCost && !infoSkills.activeInHierarchy)
+        if (!chooseC.activeInHierarchy && !infoSkills.activeInHierarchy)
         {
             
 
@@ -799,13 +799,11 @@ public class mainMenu : MonoBehaviour
 
     public void btn_BuyChest()
     {
-        // The back button is hidden before the money check, so a failed purchase still hides it
-        // until another path shows it again.
-        backMenuu.SetActive(false);
         buy.Play();
         if (PlayerPrefs.GetInt("money") >= 500)
         {
-
+            // The back button is hidden only for a paid chest; finishChest shows it again.
+            backMenuu.SetActive(false);
             PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money") - 500);
             chestObj.GetComponent<DragonBones.UnityArmatureComponent>().animation.Play("buy", 1);
             btnOpenChest.SetActive(false);

@@ -214,7 +214,7 @@ public class miniBosses : MonoBehaviour {
             testUdar++;
             // Every third swipe without skill one adds one of three random extra effects; Range(1,
             // 4) yields 1 to 3.
-            if(testUdar == 3 && skills.one == false)
+            if(testUdar >= 3 && skills.one == false)
             {
                 testUdar = 0;
                 udarR = Random.Range(1, 4);

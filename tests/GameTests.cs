@@ -132,6 +132,18 @@ public class GameTests
         Assert.True(Active("piece19(Clone)") && Active("piece20(Clone)"));
     }
 
+    [Theory]
+    [InlineData("swipe {0}", 3)]
+    [InlineData("touch {0} Player", 2)]
+    public void A_projectile_of_a_fallen_block_is_handled_by_the_next_block_before_it_fires(string command, int hp)
+    {
+        var play = new Play().Game();
+        string shot = play.Shot();
+        play.Do("swipe target 5", "wait 0.5", "touch falling base", "wait 1.1", string.Format(command, shot));
+        Assert.False(Active(shot));
+        Assert.Equal(hp, playerAll.hp);
+    }
+
     [Fact]
     public void G6_a_projectile_on_the_player_shows_its_effect_and_costs_a_life_without_ending_the_run()
     {
@@ -200,6 +212,15 @@ public class GameTests
         Assert.True(Active("supEO"));
         play.Do("wait 5");
         Assert.False(Active("supEO"));
+    }
+
+    [Fact]
+    public void The_helper_heals_a_life_that_a_boss_took()
+    {
+        var play = new Play().Game();
+        Set("skill5", 1);
+        play.Do("touch Player svinTrigger", "wait 2.1", "touch svin(Clone) Player", "tap btn_skill 5", "wait 7.1");
+        Assert.Equal((3, "1hp_heal"), (playerAll.hp, played("hp")));
     }
 
     [Fact]
@@ -319,6 +340,8 @@ public class GameTests
         play.Do("tap btn_notpause");
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Active("pauseImage"));
+        play.Do("tap btn_pause", "tap btn_notpause", "wait 0.6");
+        Assert.Equal(1f, Time.timeScale);
         Set("skill0", 1);
         play.Do("tap btn_skill 0").Land();
         playerAll.hp = 1;

@@ -158,6 +158,19 @@ public class MenuTests
         Set("money", 499);
         play.Do("tap btn_chest", "tap btn_BuyChest", "wait 1.1");
         Assert.Equal((499, 0), (Pref("money"), Enumerable.Range(0, 6).Sum(n => Pref("skill" + n))));
+        Assert.True(Active("backMenuu"));
+    }
+
+    [Fact]
+    public void The_costume_tab_builds_its_page_again_after_the_donate_or_chest_tab()
+    {
+        var play = new Play(2);
+        Set("money", 500);
+        play.Do("tap costume", "tap btn_donate", "tap costume");
+        Assert.True(Active("chooseC") && !Active("chooseDonate"));
+        play.Do("tap btn_chest", "tap btn_BuyChest", "wait 1.1", "tap costume");
+        Assert.Equal(1, Pref("p2costume1"));
+        Assert.True(Active("chooseC") && Active("p2costume1owned") && Active("btncostumes20") && !Active("btncostumes16"));
     }
 
     [Fact]

@@ -103,6 +103,9 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time, repeat = repeatRate, order = Engine.invokeOrder++ });
+
+        /// <summary>Drops this script's pending calls of the named method.</summary>
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
     }
 
     public sealed class GameObject : Object
