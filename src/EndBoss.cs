@@ -18,7 +18,7 @@ public class EndBoss : MonoBehaviour {
 
     private float bulletImpulse = 5.5f;
     private GameObject player;
-    private GameObject tipa;
+    private GameObject aim;
     private Rigidbody2D projectile;
     private Rigidbody2D bullet;
 
@@ -47,7 +47,7 @@ public class EndBoss : MonoBehaviour {
         isBoss = true;
         // Child order in the prefab matters: child 8 is the aiming pivot, child 9 the projectile
         // template and child 10 the explosion template.
-        tipa = gameObject.transform.GetChild(8).gameObject;
+        aim = gameObject.transform.GetChild(8).gameObject;
         projectile = gameObject.transform.GetChild(9).gameObject.GetComponent<Rigidbody2D>();
         player = GameObject.FindGameObjectWithTag("Player");
 
@@ -70,8 +70,8 @@ public class EndBoss : MonoBehaviour {
         
         // Only the newest shot is kept in bullet, so a hit destroys that one even if an older shot
         // caused it.
-        bullet = Instantiate(projectile, tipa.transform.position + tipa.transform.forward, Quaternion.Euler(tipa.transform.rotation.x, tipa.transform.rotation.y, Random.Range(0f, 360f)));
-        bullet.AddForce(tipa.transform.forward * bulletImpulse, ForceMode2D.Impulse);
+        bullet = Instantiate(projectile, aim.transform.position + aim.transform.forward, Quaternion.Euler(aim.transform.rotation.x, aim.transform.rotation.y, Random.Range(0f, 360f)));
+        bullet.AddForce(aim.transform.forward * bulletImpulse, ForceMode2D.Impulse);
         Destroy(bullet.gameObject, 2);
     }
 
@@ -98,7 +98,7 @@ public class EndBoss : MonoBehaviour {
         float test2 = (3000 - UDAR) / 3000;
         Hpbar.GetComponent<Image>().fillAmount = test2;
 
-        tipa.transform.LookAt(player.GetComponent<UnityEngine.Transform>());
+        aim.transform.LookAt(player.GetComponent<UnityEngine.Transform>());
 
         // isHit is raised elsewhere; it is cleared at the end of this block so each hit plays its
         // sound and explosion once.

@@ -16,7 +16,7 @@ public class SvinBoss : MonoBehaviour {
 
     private float bulletImpulse = 5.5f;
     private GameObject player;
-    private GameObject tipa;
+    private GameObject aim;
     private Rigidbody2D projectile;
     private float UDAR;
 
@@ -29,7 +29,7 @@ public class SvinBoss : MonoBehaviour {
 
         isBoss = true;
         // The same child layout as EndBoss: 8 aims, 9 is the "svin" projectile, 10 the hit effect.
-        tipa = gameObject.transform.GetChild(8).gameObject;
+        aim = gameObject.transform.GetChild(8).gameObject;
         projectile = gameObject.transform.GetChild(9).gameObject.GetComponent<Rigidbody2D>();
         player = GameObject.FindGameObjectWithTag("Player");
 
@@ -41,15 +41,15 @@ public class SvinBoss : MonoBehaviour {
 
     void Shoot()
     {
-        Rigidbody2D bullet = Instantiate(projectile, tipa.transform.position + tipa.transform.forward, Quaternion.Euler(tipa.transform.rotation.x, tipa.transform.rotation.y, Random.Range(0f, 360f)));
-        bullet.AddForce(tipa.transform.forward * bulletImpulse, ForceMode2D.Impulse);
+        Rigidbody2D bullet = Instantiate(projectile, aim.transform.position + aim.transform.forward, Quaternion.Euler(aim.transform.rotation.x, aim.transform.rotation.y, Random.Range(0f, 360f)));
+        bullet.AddForce(aim.transform.forward * bulletImpulse, ForceMode2D.Impulse);
         Destroy(bullet.gameObject, 2);
     }
 
     void Update () {
 
         Hpbar.GetComponent<Image>().fillAmount = (100 - UDAR) / 100;
-        tipa.transform.LookAt(player.transform);
+        aim.transform.LookAt(player.transform);
 
         // Swiped or reaching the player, the projectile goes with the hit effect.
         if (isHit == true || isHitPlayer == true)

@@ -10,7 +10,7 @@ public class miniBosses : MonoBehaviour {
 
     UnityArmatureComponent playerHP;
     GameObject player;
-    GameObject tipa;
+    GameObject aim;
     GameObject moneyAnim;
 
     Rigidbody2D projectile;
@@ -50,7 +50,7 @@ public class miniBosses : MonoBehaviour {
         // Read by other code; while true the b1 button is disabled and b2 is shown.
         isBoss = true;
         // Children 16 to 19 are looked up by index, so the prefab's child order must not change.
-        tipa = gameObject.transform.GetChild(16).gameObject;
+        aim = gameObject.transform.GetChild(16).gameObject;
         projectile = gameObject.transform.GetChild(17).gameObject.GetComponent<Rigidbody2D>();
         player = GameObject.FindGameObjectWithTag("Player");
         // Fires every 2.5 s from 2.5 s after spawn until the object is deactivated or destroyed.
@@ -66,8 +66,8 @@ public class miniBosses : MonoBehaviour {
     {
         // Only the latest bullet is kept in bullet1; earlier ones are freed by their 2 s timed
         // destroy.
-        bullet1 = Instantiate(projectile, tipa.transform.position + tipa.transform.forward, Quaternion.Euler(tipa.transform.rotation.x, tipa.transform.rotation.y, Random.Range(0f, 360f)));
-        bullet1.AddForce(tipa.transform.forward * bulletImpulse, ForceMode2D.Impulse);
+        bullet1 = Instantiate(projectile, aim.transform.position + aim.transform.forward, Quaternion.Euler(aim.transform.rotation.x, aim.transform.rotation.y, Random.Range(0f, 360f)));
+        bullet1.AddForce(aim.transform.forward * bulletImpulse, ForceMode2D.Impulse);
         Debug.Log("MINI");
         Destroy(bullet1.gameObject, 2);
     }
@@ -79,7 +79,7 @@ public class miniBosses : MonoBehaviour {
         float a = (50 - UDAR) / 50;
         Hpbar.GetComponent<SpriteRenderer>().size = new Vector2(a * 10, Hpbar.GetComponent<SpriteRenderer>().size.y);
         Hpbar.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 1.3f, gameObject.transform.position.z);
-        tipa.transform.LookAt(player.GetComponent<UnityEngine.Transform>());
+        aim.transform.LookAt(player.GetComponent<UnityEngine.Transform>());
         if (MiniBoss.testMiniBosses == true)
         {
             // The flag is cleared at once so the animation is scheduled only once per spawn.
