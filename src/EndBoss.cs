@@ -192,14 +192,14 @@ public class EndBoss : MonoBehaviour {
 
             if (skills.one == true)
             {
-                GameObject udarRRRR = Instantiate(udarR1, col.transform.position, Random.rotation);
-                Destroy(udarRRRR, 1.1f);
+                GameObject udarClone = Instantiate(udarR1, col.transform.position, Random.rotation);
+                Destroy(udarClone, 1.1f);
                 UDAR += 1;
             }
             else if (skills.one == false)
             {
-                GameObject udarRRRR = Instantiate(udar, col.transform.position, Random.rotation);
-                Destroy(udarRRRR, 1.1f);
+                GameObject udarClone = Instantiate(udar, col.transform.position, Random.rotation);
+                Destroy(udarClone, 1.1f);
             }
 
             // This runs on every swipe from 2000 up, so death and cameraOff are scheduled again on
@@ -239,24 +239,24 @@ public class EndBoss : MonoBehaviour {
                 udarR = Random.Range(1, 4);
                 if (udarR == 1)
                 {
-                    GameObject udarR = Instantiate(udar2, col.transform.position, Quaternion.Euler(col.transform.rotation.x, col.transform.rotation.y, Random.Range(0f, 360f)));
-                    Destroy(udarR, 0.3f);
+                    GameObject udarClone2 = Instantiate(udar2, col.transform.position, Quaternion.Euler(col.transform.rotation.x, col.transform.rotation.y, Random.Range(0f, 360f)));
+                    Destroy(udarClone2, 0.3f);
                 }
                 if (udarR == 2)
                 {
-                    GameObject udarR = Instantiate(udar3, col.transform.position, Quaternion.Euler(col.transform.rotation.x, col.transform.rotation.y, Random.Range(0f, 360f)));
-                    Destroy(udarR, 0.3f);
+                    GameObject udarClone2 = Instantiate(udar3, col.transform.position, Quaternion.Euler(col.transform.rotation.x, col.transform.rotation.y, Random.Range(0f, 360f)));
+                    Destroy(udarClone2, 0.3f);
                 }
                 if (udarR == 3)
                 {
-                    GameObject udarR = Instantiate(udar4, col.transform.position, Quaternion.Euler(col.transform.rotation.x, col.transform.rotation.y, Random.Range(0f, 360f)));
-                    Destroy(udarR, 0.3f);
+                    GameObject udarClone2 = Instantiate(udar4, col.transform.position, Quaternion.Euler(col.transform.rotation.x, col.transform.rotation.y, Random.Range(0f, 360f)));
+                    Destroy(udarClone2, 0.3f);
                 }
             }
             else if (skills.one == true)
             {
-                GameObject udarR = Instantiate(udarR2, col.transform.position, Quaternion.Euler(col.transform.rotation.x, col.transform.rotation.y, Random.Range(0f, 360f)));
-                Destroy(udarR, 0.3f);
+                GameObject udarClone2 = Instantiate(udarR2, col.transform.position, Quaternion.Euler(col.transform.rotation.x, col.transform.rotation.y, Random.Range(0f, 360f)));
+                Destroy(udarClone2, 0.3f);
             }
         }
     }

@@ -39,7 +39,7 @@ public class blocks : MonoBehaviour {
     GameObject enemy;
 
     GameObject bulletObj;
-    GameObject bullerEnemy;
+    GameObject bulletEnemy;
 
     GameObject b07;
     Rigidbody2D rb;
@@ -112,7 +112,7 @@ public class blocks : MonoBehaviour {
         supEO.GetComponent<UnityArmatureComponent>().animation.Play("shot",1);
         b2 = Instantiate(p2, supEnemy.transform.position + supEnemy.transform.forward, Quaternion.Euler(0, 0, supEnemy.transform.rotation.x));
         b2.AddForce(supEnemy.transform.forward * 150.5f, ForceMode2D.Impulse);
-        bullerEnemy = b2.gameObject;
+        bulletEnemy = b2.gameObject;
         Destroy(b2.gameObject, 2f);
         // testVist stays set until Vist runs, so the helper fires at most once every 1.1 seconds
         // (0.1 + 1).

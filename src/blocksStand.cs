@@ -142,9 +142,9 @@ public class blocksStand : MonoBehaviour
 				if (jump) {
 						// The target is 0.8 above the block, and each frame covers 12.5% of the
 						// remaining gap. For example, a 1.0 gap becomes 0.875.
-						float playerY = (thisGm.transform.position.y + 0.8f);
-						float playerX = Mathf.Lerp (playerB.transform.position.y, playerY, 0.125f);
-						player.transform.position = new Vector3 (gameObject.transform.position.x, playerX, player.transform.position.z);
+						float toY = (thisGm.transform.position.y + 0.8f);
+						float y = Mathf.Lerp (playerB.transform.position.y, toY, 0.125f);
+						player.transform.position = new Vector3 (gameObject.transform.position.x, y, player.transform.position.z);
 				}
 				if (playerB)
 						if (timer <= 0.05f && timer >= 0) {

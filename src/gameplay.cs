@@ -36,7 +36,7 @@ public class gameplay : MonoBehaviour
     public static bool step;
     private int randomVid;
     private int randomStorona;
-    private int stepssss;
+    private int stepsClosed;
 
     void Start()
     {
@@ -110,8 +110,8 @@ public class gameplay : MonoBehaviour
         step = false; 
         Time.timeScale = 1;   
         // The first tap closes step one, the second closes step two and marks the tutorial done.
-        stepssss += 1;
-        if (stepssss > 1)
+        stepsClosed += 1;
+        if (stepsClosed > 1)
         {
             PlayerPrefs.SetInt("newGameGame", 2);
             Debug.Log("end");

@@ -830,17 +830,17 @@ public class mainMenu : MonoBehaviour
             // Picks one of the six skill counters, 0..5, and the same index selects which child of
             // the reward prefab is shown, so the first six children must match skill0..skill5 in
             // order.
-            int nkostume7 = Random.Range(0, 6);
-            PlayerPrefs.SetInt("skill" + nkostume7, PlayerPrefs.GetInt("skill" + nkostume7) + 1);
+            int nSkill = Random.Range(0, 6);
+            PlayerPrefs.SetInt("skill" + nSkill, PlayerPrefs.GetInt("skill" + nSkill) + 1);
 
-            GameObject chestrr;
+            GameObject chestClone;
             // Each reward is a fresh copy of the template placed at z = -3 under the same parent,
             // then destroyed after 3 seconds, matching the 3-second finishChest delay below.
-            chestrr = Instantiate(chestinRandom, new Vector3(chestinRandom.transform.position.x, chestinRandom.transform.position.y, -3), chestinRandom.transform.rotation);
-            chestrr.transform.SetParent(chestinRandom.transform.parent.transform);
-            chestrr.transform.GetChild(nkostume7).gameObject.SetActive(true);
-            chestrr.GetComponent<Animator>().enabled = true;
-            Destroy(chestrr, 3);
+            chestClone = Instantiate(chestinRandom, new Vector3(chestinRandom.transform.position.x, chestinRandom.transform.position.y, -3), chestinRandom.transform.rotation);
+            chestClone.transform.SetParent(chestinRandom.transform.parent.transform);
+            chestClone.transform.GetChild(nSkill).gameObject.SetActive(true);
+            chestClone.GetComponent<Animator>().enabled = true;
+            Destroy(chestClone, 3);
 
         }
         else if (numChest >= 71 && numChest <= 95)
@@ -887,40 +887,40 @@ public class mainMenu : MonoBehaviour
             // instead, so every chest yields something.
             if (PlayerPrefs.GetInt("p" + nkostume + "costume" + kkostume) == 0)
             {
-                GameObject chestrr;
-                chestrr = Instantiate(chestinRandom, new Vector3(chestinRandom.transform.position.x, chestinRandom.transform.position.y, -3), chestinRandom.transform.rotation);
-                chestrr.transform.SetParent(chestinRandom.transform.parent.transform);
-                chestrr.transform.GetChild(objNumber).gameObject.SetActive(true);
-                chestrr.GetComponent<Animator>().enabled = true;
+                GameObject chestClone;
+                chestClone = Instantiate(chestinRandom, new Vector3(chestinRandom.transform.position.x, chestinRandom.transform.position.y, -3), chestinRandom.transform.rotation);
+                chestClone.transform.SetParent(chestinRandom.transform.parent.transform);
+                chestClone.transform.GetChild(objNumber).gameObject.SetActive(true);
+                chestClone.GetComponent<Animator>().enabled = true;
                 PlayerPrefs.SetInt("p" + nkostume + "costume" + kkostume, 1);
-                Destroy(chestrr, 3);
+                Destroy(chestClone, 3);
             }
             else
             {
-                int nkostume7 = Random.Range(0, 6);
-                PlayerPrefs.SetInt("skill" + nkostume7, PlayerPrefs.GetInt("skill" + nkostume7) + 1);
+                int nSkill = Random.Range(0, 6);
+                PlayerPrefs.SetInt("skill" + nSkill, PlayerPrefs.GetInt("skill" + nSkill) + 1);
 
-                GameObject chestrr;
-                chestrr = Instantiate(chestinRandom, new Vector3(chestinRandom.transform.position.x, chestinRandom.transform.position.y, -3), chestinRandom.transform.rotation);
-                chestrr.transform.SetParent(chestinRandom.transform.parent.transform);
-                chestrr.transform.GetChild(nkostume7).gameObject.SetActive(true);
-                chestrr.GetComponent<Animator>().enabled = true;
-                Destroy(chestrr, 3);
+                GameObject chestClone;
+                chestClone = Instantiate(chestinRandom, new Vector3(chestinRandom.transform.position.x, chestinRandom.transform.position.y, -3), chestinRandom.transform.rotation);
+                chestClone.transform.SetParent(chestinRandom.transform.parent.transform);
+                chestClone.transform.GetChild(nSkill).gameObject.SetActive(true);
+                chestClone.GetComponent<Animator>().enabled = true;
+                Destroy(chestClone, 3);
 
             }
 
         }
         else if (numChest >= 96 && numChest <= 100)
         {
-            // Character 2 has no entry in this table and objNumberr stays 0, but player2 starts
+            // Character 2 has no entry in this table and objNumber stays 0, but player2 starts
             // owned on a new save, so that roll normally goes to the duplicate branch below.
             int nPlayer = Random.Range(0, 5);
-            int objNumberr = 0;
+            int objNumber = 0;
 
-            if (nPlayer == 0) objNumberr = 26;
-            else if (nPlayer == 1) objNumberr = 27;
-            else if (nPlayer == 3) objNumberr = 28;
-            else if (nPlayer == 4) objNumberr = 29;
+            if (nPlayer == 0) objNumber = 26;
+            else if (nPlayer == 1) objNumber = 27;
+            else if (nPlayer == 3) objNumber = 28;
+            else if (nPlayer == 4) objNumber = 29;
 
 
 
@@ -930,25 +930,25 @@ public class mainMenu : MonoBehaviour
             if (PlayerPrefs.GetInt("player" + nPlayer) == 0)
             {
                 PlayerPrefs.SetInt("player" + nPlayer, 1);
-                GameObject chestrr;
-                chestrr = Instantiate(chestinRandom, new Vector3(chestinRandom.transform.position.x, chestinRandom.transform.position.y, -3), chestinRandom.transform.rotation);
-                chestrr.transform.SetParent(chestinRandom.transform.parent.transform);
-                chestrr.transform.GetChild(objNumberr).gameObject.SetActive(true);
-                chestrr.GetComponent<Animator>().enabled = true;
+                GameObject chestClone;
+                chestClone = Instantiate(chestinRandom, new Vector3(chestinRandom.transform.position.x, chestinRandom.transform.position.y, -3), chestinRandom.transform.rotation);
+                chestClone.transform.SetParent(chestinRandom.transform.parent.transform);
+                chestClone.transform.GetChild(objNumber).gameObject.SetActive(true);
+                chestClone.GetComponent<Animator>().enabled = true;
 
-                Destroy(chestrr, 3);
+                Destroy(chestClone, 3);
             }
             else
             {
-                int nkostume7 = Random.Range(0, 6);
-                PlayerPrefs.SetInt("skill" + nkostume7, PlayerPrefs.GetInt("skill" + nkostume7) + 1);
+                int nSkill = Random.Range(0, 6);
+                PlayerPrefs.SetInt("skill" + nSkill, PlayerPrefs.GetInt("skill" + nSkill) + 1);
 
-                GameObject chestrr;
-                chestrr = Instantiate(chestinRandom, new Vector3(chestinRandom.transform.position.x, chestinRandom.transform.position.y, -3), chestinRandom.transform.rotation);
-                chestrr.transform.SetParent(chestinRandom.transform.parent.transform);
-                chestrr.transform.GetChild(nkostume7).gameObject.SetActive(true);
-                chestrr.GetComponent<Animator>().enabled = true;
-                Destroy(chestrr, 3);
+                GameObject chestClone;
+                chestClone = Instantiate(chestinRandom, new Vector3(chestinRandom.transform.position.x, chestinRandom.transform.position.y, -3), chestinRandom.transform.rotation);
+                chestClone.transform.SetParent(chestinRandom.transform.parent.transform);
+                chestClone.transform.GetChild(nSkill).gameObject.SetActive(true);
+                chestClone.GetComponent<Animator>().enabled = true;
+                Destroy(chestClone, 3);
 
             }
 
