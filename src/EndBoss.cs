@@ -95,8 +95,7 @@ public class EndBoss : MonoBehaviour {
         }
 
         // Health fraction left out of 3000 hits, e.g. UDAR 750 gives (3000 - 750) / 3000 = 0.75.
-        float test2 = (3000 - UDAR) / 3000;
-        Hpbar.GetComponent<Image>().fillAmount = test2;
+        Hpbar.GetComponent<Image>().fillAmount = (3000 - UDAR) / 3000;
 
         aim.transform.LookAt(player.GetComponent<UnityEngine.Transform>());
 

@@ -51,7 +51,7 @@ public class blocksStand : MonoBehaviour
 						gameObject.tag = "BlockStand";
 						PlayerPrefs.SetInt ("score", PlayerPrefs.GetInt ("score") + 1);
 						skills.sounds.transform.GetChild (5).GetComponent<AudioSource> ().Play ();
-						GameObject cloneEffect = (GameObject)Instantiate (effect, 
+						GameObject cloneEffect = Instantiate (effect, 
 								                         new Vector3 (gameObject.transform.position.x,
 				                                				gameObject.transform.position.y - 0.25f,
 				                                				gameObject.transform.position.z),

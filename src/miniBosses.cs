@@ -76,8 +76,7 @@ public class miniBosses : MonoBehaviour {
     {
         // Health fraction from 50 hits; UDAR 0 gives 1, 25 gives 0.5, 50 gives 0, so the bar width
         // goes 10, 5, 0.
-        float a = (50 - UDAR) / 50;
-        Hpbar.GetComponent<SpriteRenderer>().size = new Vector2(a * 10, Hpbar.GetComponent<SpriteRenderer>().size.y);
+        Hpbar.GetComponent<SpriteRenderer>().size = new Vector2((50 - UDAR) / 50 * 10, Hpbar.GetComponent<SpriteRenderer>().size.y);
         Hpbar.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 1.3f, gameObject.transform.position.z);
         aim.transform.LookAt(player.GetComponent<UnityEngine.Transform>());
         if (MiniBoss.testMiniBosses == true)
